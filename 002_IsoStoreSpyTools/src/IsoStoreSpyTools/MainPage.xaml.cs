@@ -195,7 +195,7 @@ namespace IsoStoreSpyTools
                 var selectedFile = btn.DataContext as FileViewModel;
                 try
                 {
-                    App.MainViewModel.InstallRingtoneManual(selectedFile.Filename);
+                    App.MainViewModel.InstallRingtoneManual(selectedFile.Filename, ringstone_Completed);
                 }
                 catch (Exception ex)
                 {

@@ -1,13 +1,10 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using BelteZo.ViewModels;
 using System.Collections.ObjectModel;
 using BelteZo.Tools;
 using Microsoft.Phone.Tasks;
-using System.Windows.Resources;
 using System.IO;
 using System.IO.IsolatedStorage;
 
@@ -219,7 +216,7 @@ namespace IsoStoreSpyTools.ViewModels
                 // and a later call finds nothing and returns false.
                 IsolatedStorageHelper.DeleteFile("Ringtones/RingtoneLauncher.txt");
 
-                InstallRingtoneManual(filename, completed);
+                InstallRingtoneManual(filename, (s, t) => { if (completed != null) completed(); });
                 return  true;
             }
 
@@ -234,7 +231,7 @@ namespace IsoStoreSpyTools.ViewModels
         /// <summary>
         /// Manual install RingTone via File
         /// </summary>
-        public void InstallRingtoneManual(string filename, Action completed = null)
+        public void InstallRingtoneManual(string filename, EventHandler<TaskEventArgs> completed = null)
         {
             // With a null name no dialog is shown.
             if (filename != null)
@@ -249,7 +246,7 @@ namespace IsoStoreSpyTools.ViewModels
 
                     // The task's Completed event may come off the UI thread, so the caller's
                     // callback is queued on the dispatcher before it runs.
-                    task.Completed += (s, t) => { Deployment.Current.Dispatcher.BeginInvoke(() => { if (completed != null) completed(); }); ; };
+                    task.Completed += (s, t) => { Deployment.Current.Dispatcher.BeginInvoke(() => { if (completed != null) completed(s, t); }); ; };
             
                     task.Show();
 
