@@ -40,7 +40,8 @@ namespace IsoStoreSpyTools.Tests
 			Assert.Equal(new[] { "a.txt" }, IsolatedStorageHelper.GetFiles("Tests/*"));
 			Assert.Equal("hello", IsolatedStorageHelper.LoadFile("Tests/a.txt"));
 
-			var source = new MemoryStream(new byte[] { 1, 2, 3 });
+			var source = new MemoryStream();
+			source.Write(new byte[] { 1, 2, 3 }, 0, 3);
 			IsolatedStorageHelper.SaveFile("Tests/a.txt", source);
 			Assert.Equal("\u0001\u0002\u0003", IsolatedStorageHelper.LoadFile("Tests/a.txt"));
 			var media = new MediaElement();

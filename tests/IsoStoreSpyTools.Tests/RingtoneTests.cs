@@ -75,9 +75,13 @@ namespace IsoStoreSpyTools.Tests
 
 			Assert.True(File.Exists(Path.Combine(Device, "Ringtones", "r.mp3")));
 			Assert.False(IsolatedStorageHelper.FileExists("Ringtones/RingtoneLauncher.txt"));
-			bool called = false;
-			Assert.False(App.MainViewModel.InstallRingtoneAutomatic(() => called = true));
-			Assert.True(called);
+			int calls = 0;
+			Assert.False(App.MainViewModel.InstallRingtoneAutomatic(() => calls++));
+			Assert.Equal(1, calls);
+			Push("Ringtones/RingtoneLauncher.txt", "r.mp3");
+			Assert.True(App.MainViewModel.InstallRingtoneAutomatic(() => calls++));
+			Deployment.Current.Dispatcher.Run();
+			Assert.Equal(2, calls);
 		}
 	}
 }
