@@ -73,7 +73,7 @@ namespace PhoneHost
 			Deployment.Current.Dispatcher.Run();
 		}
 
-		public static void Print(PhoneApplicationPage page)
+		private static void Print(PhoneApplicationPage page)
 		{
 			Pivot pivot = Descendants(page).OfType<Pivot>().First();
 			Console.WriteLine(string.Join(" ", pivot.Items.Cast<PivotItem>().Select(item => item == pivot.SelectedItem ? "[" + item.Header + "]" : item.Header)));
@@ -87,7 +87,7 @@ namespace PhoneHost
 		/// <summary>
 		/// The elements of the list that the shown pivot item holds, one an item.
 		/// </summary>
-		public static List<DependencyObject> ShownItems(Pivot pivot)
+		private static List<DependencyObject> ShownItems(Pivot pivot)
 		{
 			var list = (DependencyObject)((PivotItem)pivot.SelectedItem).Content;
 			return Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(list)).Select(index => VisualTreeHelper.GetChild(list, index)).ToList();
