@@ -103,7 +103,7 @@ namespace System.Windows.Controls
 	public class MediaElement : FrameworkElement
 	{
 		private Uri _source;
-		private byte[] _media;
+		private Stream _media;
 
 		public double Volume { get; set; }
 
@@ -124,20 +124,21 @@ namespace System.Windows.Controls
 		}
 
 		/// <summary>
-		/// Takes the stream's bytes, so the caller may close it at once.
+		/// Keeps the stream and reads it as the media plays, so the caller must leave it open.
 		/// </summary>
 		public void SetSource(Stream stream)
 		{
-			var media = new MemoryStream();
-			stream.CopyTo(media);
-			_media = media.ToArray();
+			_media = stream;
 			CurrentState = MediaElementState.Stopped;
 		}
 
+		/// <summary>
+		/// A stream closed since SetSource can't be read: the media fails and the element closes.
+		/// </summary>
 		public void Play()
 		{
 			if (_media != null)
-				CurrentState = MediaElementState.Playing;
+				CurrentState = _media.CanRead ? MediaElementState.Playing : MediaElementState.Closed;
 		}
 
 		public void Stop()

@@ -254,14 +254,16 @@ namespace System.Windows.Threading
 		}
 
 		/// <summary>
-		/// The phone's part: runs the queue on the calling thread until it stays empty for half a second,
-		/// so that work started off the UI thread can post back into it.
+		/// The phone's part: runs the queue on the calling thread until it stays empty for half a second
+		/// with no thread-pool work waiting to start, so that work started off the UI thread can post back
+		/// into it.
 		/// </summary>
 		public void Run()
 		{
 			Action action;
-			while (_queue.TryTake(out action, 500))
-				action();
+			while (_queue.TryTake(out action, 500) || System.Threading.ThreadPool.PendingWorkItemCount > 0)
+				if (action != null)
+					action();
 		}
 	}
 }

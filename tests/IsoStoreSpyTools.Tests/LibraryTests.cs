@@ -36,7 +36,9 @@ namespace IsoStoreSpyTools.Tests
 		public void IsolatedStorageHelperKeepsFilesAndFolders()
 		{
 			Push("Tests/a.txt", "hello");
-			Assert.Contains("Tests", IsolatedStorageHelper.GetDirectories("*"));
+			Push("a.txt");
+			Assert.Contains("a.txt", IsolatedStorageHelper.GetFiles());
+			Assert.Contains("Tests", IsolatedStorageHelper.GetDirectories());
 			Assert.Equal(new[] { "a.txt" }, IsolatedStorageHelper.GetFiles("Tests/*"));
 			Assert.Equal("hello", IsolatedStorageHelper.LoadFile("Tests/a.txt"));
 

@@ -170,9 +170,13 @@ namespace IsoStoreSpyTools
                     MediaRingtone.Stop();
                     MediaRingtone.Source = null;
                     // Sounds are read from the Ringtones folder in isolated storage, by file name.
+                    // The element reads its source while it plays, so it gets a copy in memory
+                    // that stays open when the file is closed.
                     using (var stream = BelteZo.Tools.IsolatedStorageHelper.OpenFile("Ringtones/" + selectedItem.Filename))
                     {
-                        MediaRingtone.SetSource(stream);
+                        var sound = new byte[stream.Length];
+                        stream.Read(sound, 0, sound.Length);
+                        MediaRingtone.SetSource(new System.IO.MemoryStream(sound));
                         BelteZo.Tools.IsolatedStorageHelper.CloseFile(stream);
                     }
                     MediaRingtone.Play();

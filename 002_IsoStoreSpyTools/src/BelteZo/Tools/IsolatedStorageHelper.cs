@@ -14,7 +14,7 @@ namespace BelteZo.Tools
 		public static string[] GetFiles(string pattern = null)
 		{
 			using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
-				return store.GetFileNames(pattern);
+				return store.GetFileNames(pattern ?? "*");
 		}
 
 		/// <summary>
@@ -45,7 +45,7 @@ namespace BelteZo.Tools
 		public static string[] GetDirectories(string pattern = null)
 		{
 			using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
-				return store.GetDirectoryNames(pattern);
+				return store.GetDirectoryNames(pattern ?? "*");
 		}
 
 		/// <summary>
