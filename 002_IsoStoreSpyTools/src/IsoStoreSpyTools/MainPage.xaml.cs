@@ -69,7 +69,7 @@ namespace IsoStoreSpyTools
 
         #endregion
 
-        #region Apllication Bar
+        #region Application Bar
 
         private void Pivot_LoadedPivotItem(object sender, PivotItemEventArgs e)
         {
@@ -78,13 +78,13 @@ namespace IsoStoreSpyTools
 
         private void SetApplicationBar()
         {
-            PivotItem soundPivot = Pivot.SelectedItem as PivotItem;
-            if (soundPivot == null)
+            PivotItem selectedPivotItem = Pivot.SelectedItem as PivotItem;
+            if (selectedPivotItem == null)
                 return;
 
             // Matches the XAML pivot headers ignoring case; renaming a header without updating
             // these cases leaves the page with no bar.
-            switch (soundPivot.Header.ToString().ToLower())
+            switch (selectedPivotItem.Header.ToString().ToLower())
             {
                 case "medialibrary":
                     ApplicationBar = MediaLibraryBar;
