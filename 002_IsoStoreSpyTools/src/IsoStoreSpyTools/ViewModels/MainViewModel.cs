@@ -93,19 +93,16 @@ namespace IsoStoreSpyTools.ViewModels
             // The folder is created first so the listing below works on a fresh install.
             IsolatedStorageHelper.EnsureDirectoryExists("MediaLibrary");
             ObservableCollection<FileViewModel> files = new ObservableCollection<FileViewModel>();
-            FileViewModel file = null;
 
             // Jpeg files are listed first and Png files after them; both share one icon.
             foreach (string filename in IsolatedStorageHelper.GetFiles("MediaLibrary/*.jpg"))
             {
-                file = new FileViewModel() { Filename = filename, Extension = "Jpeg file", IconSource = "Images/Image.png" };
-                files.Add(file);
+                files.Add(new FileViewModel() { Filename = filename, Extension = "Jpeg file", IconSource = "Images/Image.png" });
             }
 
             foreach (string filename in IsolatedStorageHelper.GetFiles("MediaLibrary/*.png"))
             {
-                file = new FileViewModel() { Filename = filename, Extension = "Png file", IconSource = "Images/Image.png" };
-                files.Add(file);
+                files.Add(new FileViewModel() { Filename = filename, Extension = "Png file", IconSource = "Images/Image.png" });
             }
 
 
@@ -121,12 +118,10 @@ namespace IsoStoreSpyTools.ViewModels
             IsolatedStorageHelper.EnsureDirectoryExists("Ringtones");
 
              ObservableCollection<FileViewModel> files = new ObservableCollection<FileViewModel>();
-             FileViewModel file = null;
 
              foreach (string filename in IsolatedStorageHelper.GetFiles("Ringtones/*.mp3"))
              {
-                 file = new FileViewModel() { Filename = filename, Extension = "Mp3 file", IconSource = "Images/Sound.png" };
-                 files.Add(file);
+                 files.Add(new FileViewModel() { Filename = filename, Extension = "Mp3 file", IconSource = "Images/Sound.png" });
              }
 
              // Replacing the collection raises SoundFiles and HasSoundFile together.
@@ -246,7 +241,7 @@ namespace IsoStoreSpyTools.ViewModels
 
                     // The task's Completed event may come off the UI thread, so the caller's
                     // callback is queued on the dispatcher before it runs.
-                    task.Completed += (s, t) => { Deployment.Current.Dispatcher.BeginInvoke(() => { if (completed != null) completed(s, t); }); ; };
+                    task.Completed += (s, t) => { Deployment.Current.Dispatcher.BeginInvoke(() => { if (completed != null) completed(s, t); }); };
             
                     task.Show();
 
