@@ -145,8 +145,7 @@ namespace BelteZo.Tools
 			{
 				// The caller owns the returned stream and must close it, for example with
 				// CloseFile.
-				var stream = new IsolatedStorageFileStream(filename, FileMode.OpenOrCreate, store);
-				return stream;
+				return new IsolatedStorageFileStream(filename, FileMode.OpenOrCreate, store);
 			}
 		}
 
