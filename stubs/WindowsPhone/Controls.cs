@@ -124,7 +124,7 @@ namespace System.Windows.Controls
 		}
 
 		/// <summary>
-		/// Keeps the stream and reads it as the media plays, so the caller must leave it open.
+		/// Keeps the stream, which the phone reads while the media plays, so the caller must leave it open.
 		/// </summary>
 		public void SetSource(Stream stream)
 		{
